@@ -8,14 +8,21 @@ namespace CEdit
 	{
 		public MainMenu MMenu = null;
 		/// <summary>
-		/// ismultiline and setposi below are not used, and MMenu stays null.
+		/// With ismenu true, MMenu is created and shown as the window's menu; AddMenuItems puts
+		/// items into it.
 		/// </summary>
 		public CEditWindow( bool ismenu )
 		{
+			if( ismenu )
+			{
+				MMenu = new MainMenu();
+				this.Menu = MMenu;
+			}
 		}
 
 		public void AddMenuItems( int setposi, MenuItem item )
 		{
+			MMenu.MenuItems.Add( setposi, item );
 		}
 		//外部グリッドビューを作ります
 		//CEditWindowで管理してほしいのでCEditWindowに作ってるよ
@@ -37,7 +44,7 @@ namespace CEdit
 			// This row is built but never added to the grid.
 			DataGridViewRow row = new DataGridViewRow();
 			row.CreateCells(gridview);
-			gridview.ColumnCount = numcolumn;
+			DataGridView_Original.ChangeColumns( gridview, g => g.ColumnCount = numcolumn );
 			for( int i = 0; i< gridview.ColumnCount; i++ )
 				gridview.Columns[ i ].HeaderText = headertext[i];
 
@@ -52,7 +59,7 @@ namespace CEdit
 
 			for (int i = 0; i < items.Length; i++)
 				combo.Items.Add(items[i]);
-			grid.Columns.Add(combo);
+			DataGridView_Original.ChangeColumns(grid, g => g.Columns.Add(combo));
 			grid.Columns[grid.ColumnCount - 1].HeaderText = headertext;
 			// Stops at RowCount-1 so that the new-row placeholder at the bottom is skipped. items
 			// must not be empty.
@@ -89,7 +96,7 @@ namespace CEdit
 		public void AddTextBoxToDataGridView(ref DataGridView grid, string headertext)
 		{
 			DataGridViewTextBoxColumn text = new DataGridViewTextBoxColumn();
-			grid.Columns.Add(text);
+			DataGridView_Original.ChangeColumns(grid, g => g.Columns.Add(text));
 			grid.Columns[grid.ColumnCount - 1].HeaderText = headertext;
 		}
 

@@ -89,6 +89,9 @@ namespace CEdit
             GridView.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
             GridView.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
             GridView.CellValidated += new DataGridViewCellEventHandler(F_GridView_CellValidated);
+            // Mono commits an edit after CellValidated, so the edited cell is checked again once it
+            // ends.
+            GridView.CellEndEdit += new DataGridViewCellEventHandler(F_GridView_CellValidated);
 
             /// ページを初期化するぜ！
             InitDataPage(0);
@@ -98,21 +101,33 @@ namespace CEdit
         }
 
         /// <summary>
+        /// Mono throws when a column is added to an AllCells-sized grid with its new-row
+        /// placeholder, so the placeholder is put away while the columns change.
+        /// </summary>
+        public static void ChangeColumns(DataGridView grid, Action<DataGridView> change)
+        {
+            bool addrows = grid.AllowUserToAddRows;
+            grid.AllowUserToAddRows = false;
+            change(grid);
+            grid.AllowUserToAddRows = addrows;
+        }
+
+        /// <summary>
         /// 表示モードの変更を行う
         /// </summary>
         /// <returns></returns>
         public bool ChangeDisplayMode()
         {
-            // Switching to value view first redraws the current page, so references show their
-            // targets. Switching back only flips the flag; the raw text shows again on the next
-            // SetDataToGridView call.
+            // Link view edits are read back before the switch, and either way the page is redrawn
+            // from Data, so nothing shown in value view is stored.
             if (IsLinkMode == true)
             {
+                Data[CurrentPageNum].SetDataFromGridView( this );
                 IsLinkMode = false;
-                Data[CurrentPageNum].SetDataToGridView( this );
             }
             else
                 IsLinkMode = true;
+            Data[CurrentPageNum].SetDataToGridView( this );
             return IsLinkMode;
         }
 
@@ -284,8 +299,11 @@ namespace CEdit
             /// 修復！
             F_GridView_CellValidated( null, null);
             // Uses the grid's row index, which equals the page row index because pages are stored
-            // [column, row].
+            // [column, row]. The page is read back first and redrawn after, so links within this
+            // page follow too.
+            UpdateData(true);
             RepairInsertColumnLink(this.CurrentPageNum, insertpoint);
+            UpdateData(false);
         }
         /// <summary>
         /// 行挿入による変更を修復するぜ！
@@ -310,9 +328,9 @@ namespace CEdit
                     if (int.Parse(this.Data[id].Data[gyo, 1]) != pagenum) continue;
 
                     int yokolen = Data[id].Data.GetLength(1);
-                    // Starts at 0, so rows 1 and 2 (link page and link column) are also shifted
-                    // when they are at or above the insert point.
-                    for (int yoko = 0; yoko < yokolen; yoko++)
+                    // Starts at row 3, so link page and link column numbers are never treated as
+                    // row references.
+                    for (int yoko = 3; yoko < yokolen; yoko++)
                     {
                         double dTemp;
                         if (double.TryParse(Data[id].Data[gyo, yoko], out dTemp) == true)
@@ -350,7 +368,7 @@ namespace CEdit
             }
 
             /// 行を新しく作る
-            GridView.ColumnCount += 1;
+            ChangeColumns(GridView, g => g.ColumnCount += 1);
 
             /// 挿入したマスより下のデータをずらして挿入する
             for (int y = 0; y < GridView.RowCount; y++)
@@ -372,10 +390,65 @@ namespace CEdit
                     }
                 }
             }
+            /// 修復！
+            F_GridView_CellValidated( null, null);
         }
 
+        /// <summary>
+        /// 指定した行を削除する
+        /// </summary>
         public void DeleteRow(int rownum)
         {
+            UpdateData(true);
+            string[,] page = Data[this.CurrentPageNum].Data;
+            /// 見出しと新規行は消さない
+            if (rownum < 3 || rownum >= page.GetLength(1) - 1) return;
+
+            /// 消した行より下のデータを一つ上にずらす
+            string[,] newpage = new string[page.GetLength(0), page.GetLength(1) - 1];
+            for (int x = 0; x < newpage.GetLength(0); x++)
+            {
+                for (int y = 0; y < newpage.GetLength(1); y++)
+                {
+                    newpage[x, y] = page[x, (y < rownum) ? y : y + 1];
+                }
+            }
+            /// 行番号を振りなおす
+            for (int y = rownum; y < newpage.GetLength(1) - 1; y++) newpage[0, y] = y.ToString();
+            Data[this.CurrentPageNum].Data = newpage;
+
+            /// リンクの修復を行う
+            RepairDeleteColumnLink(this.CurrentPageNum, rownum);
+            UpdateData(false);
+        }
+
+        /// <summary>
+        /// 行削除による変更を修復するぜ！ 消した行へのリンクは -1 になる
+        /// </summary>
+        public void RepairDeleteColumnLink(int pagenum, int gyounum)
+        {
+            int idlen = this.Data.Count;
+            for (int id = 0; id < idlen; id++)
+            {
+                int gyolen = Data[id].Data.GetLength(0);
+                for (int gyo = 1; gyo < gyolen; gyo++)
+                {
+                    /// ページがリンクされていなかったら入力しない
+                    if (int.Parse(this.Data[id].Data[gyo, 1]) != pagenum) continue;
+
+                    int yokolen = Data[id].Data.GetLength(1);
+                    for (int yoko = 3; yoko < yokolen; yoko++)
+                    {
+                        double dTemp;
+                        if (double.TryParse(Data[id].Data[gyo, yoko], out dTemp) == true)
+                        {
+                            int linkgyo = int.Parse(Data[id].Data[gyo, yoko]);
+                            if (linkgyo == gyounum) Data[id].Data[gyo, yoko] = "-1";
+                            else if (linkgyo > gyounum) Data[id].Data[gyo, yoko] = (linkgyo - 1).ToString();
+                        }
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -396,7 +469,7 @@ namespace CEdit
             /// リミッター設定部！
             if (gyounum < 3) return;
             if (gyounum == 3 && isup == true ) return;
-            if (gyounum == GridView.RowCount - 1 && isup == false ) return;
+            if (gyounum >= GridView.RowCount - 2 && isup == false ) return;
 
             /// データ保存部
             string[] nTempColumn = new string[GridView.ColumnCount];
@@ -415,7 +488,8 @@ namespace CEdit
             if ( isup == true) temp = gyounum - 1;
             else temp = gyounum + 1;
 
-            for (int num = 0; num < GridView.ColumnCount; num++)
+            // Column 0 holds the row numbers, which stay where they are.
+            for (int num = 1; num < GridView.ColumnCount; num++)
             {
                 Data[pagenum].Data[num, tempstart] = Data[pagenum].Data[num, temp];
                 Data[pagenum].Data[num, temp] = nTempColumn[num];
@@ -506,8 +580,7 @@ namespace CEdit
 
 
                     /// ページがリンクされていなかったら入力しない
-                    if (int.Parse(this.Data[id].Data[gyo, 1]) != pagenum ||
-                        int.Parse(this.Data[id].Data[gyo, 2]) != yokonum) continue;
+                    if (int.Parse(this.Data[id].Data[gyo, 1]) != pagenum) continue;
 
                     int yokolen = Data[id].Data.GetLength(1);
                     // Starts at row 3, so link page and link column numbers are never treated as
@@ -553,9 +626,6 @@ namespace CEdit
                     {
                         this.Data[id].Data[gyo, 2] = yoko1.ToString();
                     }
-                    // Returns after the first non-heading column of the first page, so later
-                    // columns and pages are not visited.
-                    return;
                 }
             }
         }
@@ -566,12 +636,12 @@ namespace CEdit
         /// </summary>
         public void SetMainum()
         {
-            // If the cursor is on the last row, a row is added first and adj points the write back
-            // to the cursor row.
-            int adj = 0;
+            // If the cursor is on the last row, a row is added first. The cursor row is taken
+            // before that, since Mono leaves CurrentCell on the added row.
+            int mainrow = GridView.CurrentCell.RowIndex;
             if (GridView.RowCount - 1 == GridView.CurrentCell.RowIndex )
             {
-                adj = -1; AddRow();
+                AddRow();
             }
             UpdateData(true);
 
@@ -582,7 +652,7 @@ namespace CEdit
             {
                 // Sets every column's cell in the cursor row to "-1" in Data, column 0's row label
                 // included. The next validation pass rewrites that label.
-                this.Data[this.CurrentPageNum].Data[yoko, this.GridView.CurrentCell.RowIndex + adj] = (-1).ToString();
+                this.Data[this.CurrentPageNum].Data[yoko, mainrow] = (-1).ToString();
             }
 
             /// データビューに反映させる
@@ -594,7 +664,7 @@ namespace CEdit
         /// </summary>
         public void AddColumn()
         {
-            this.GridView.ColumnCount += 1;
+            ChangeColumns(this.GridView, g => g.ColumnCount += 1);
             // Adds a grid row and then validates, so the new row gets its row-number label before
             // it is read back.
             this.F_GridView_CellValidated(null, null);
@@ -619,9 +689,10 @@ namespace CEdit
             Data.Add(new GridDataList( name , 2));
             InitDataPage(Data.Count - 1);
 
-            // Reads the grid back into the current page. CurrentPageNum does not change, so the
-            // new page is not shown.
+            // Reads the grid back into the current page, then shows the new page.
             UpdateData(true);
+            CurrentPageNum = Data.Count - 1;
+            UpdateData(false);
         }
         /// <summary>
         /// データの数をゲットする
@@ -838,7 +909,7 @@ namespace CEdit
             /// </summary>
             public void SetDataToGridView(DataGridView_Original gridview)
             {
-                gridview.GridView.ColumnCount = Data.GetLength(0);
+                ChangeColumns(gridview.GridView, g => g.ColumnCount = Data.GetLength(0));
                 gridview.GridView.RowCount = Data.GetLength(1);
                 for (int x = 0; x < gridview.GridView.ColumnCount; x++)
                 {
