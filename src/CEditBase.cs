@@ -682,7 +682,7 @@ namespace CEdit
 
 		public void Clear()
 		{
-
+			Main_Data.Clear();
 		}
 
 		/// <summary>
