@@ -313,7 +313,8 @@ namespace CEdit
         public void RepairInsertColumnLink(int pagenum, int gyounum)
         {
             // Scans every page, including the current one. Each column whose link page (row 1) is
-            // this page gets its numeric cells moved up by one at or above the inserted row.
+            // this page gets its numeric cells from row 3 on moved up by one at or above the
+            // inserted row.
             int idlen = this.Data.Count;
             for (int id = 0; id < idlen; id++)
             {
