@@ -145,8 +145,8 @@ namespace CEdit
 			public void Save()
 			{
 				// One line of four fields split by '$', for example "4$Item$2$-1". A '$' inside
-				// the name or InitParam would move the fields apart when loaded.
-				CD3DataGlobal.SW.WriteLine((int)Format +"$"+ Name + "$" + LinkNum.ToString() + "$" + InitParam);
+				// the name or InitParam is written twice, so Load can tell it from a split.
+				CD3DataGlobal.SW.WriteLine((int)Format +"$"+ Name.Replace("$", "$$") + "$" + LinkNum.ToString() + "$" + InitParam.Replace("$", "$$"));
 			}
 			public void Load()
 			{
@@ -155,11 +155,14 @@ namespace CEdit
 				string[] s = str.Split('$');
 
 				// Expects at least four '$' fields, and int.Parse throws on a line that does not
-				// match.
+				// match. An empty part inside the name is a doubled '$', since LinkNum is never
+				// empty.
 				Format = (DATAFORMAT)int.Parse(s[0]);
+				int n = 1;
 				Name = s[1];
-				LinkNum = int.Parse(s[2]);
-				InitParam = s[3];
+				for( ; s[n + 1] == ""; n += 2 ) Name += "$" + s[n + 2];
+				LinkNum = int.Parse(s[n + 1]);
+				InitParam = string.Join("$", s, n + 2, s.Length - n - 2).Replace("$$", "$");
 			}
 
 
@@ -181,15 +184,15 @@ namespace CEdit
 			public List<object> Data = null;
 
 			/// <summary>
-			/// A new cell is the int -1 or an empty string. Note that every cell read from a file
-			/// comes back as a string.
+			/// A new cell is "-1" or an empty string. Cells are kept as strings, as they come
+			/// back from a file, because the getters and link repairs read them as strings.
 			/// </summary>
 			public void AddData( bool isnumber )
 			{
 				if( isnumber )
 				{
 					int numdata = -1;
-					Data.Add(numdata);
+					Data.Add(numdata.ToString());
 				}
 				else
 				{
@@ -200,7 +203,7 @@ namespace CEdit
 
 			public void SetData_int( int num , int setnumdata )
 			{
-				Data[num] = setnumdata;
+				Data[num] = setnumdata.ToString();
 			}
 			public void SetData_string( int num , string setstringdata )
 			{
@@ -227,18 +230,16 @@ namespace CEdit
 				{
 					string tempstr = "";
 					string loadstr = "";
-					// Lines without a single '@' belong to a multi-line cell and are joined with
-					// CRLF. A cell whose text holds an '@' splits into more than two parts and
-					// keeps reading into the next lines.
+					// Lines that do not end in "@k" belong to a multi-line cell and are joined
+					// with CRLF. An '@' inside the text is kept.
 					while( true )
 					{
 						loadstr = CD3DataGlobal.SR.ReadLine();
 						string str = loadstr;
-						string[] s = str.Split('@');
-						if( s.Length == 2 )
+						if( str.EndsWith( "@k", StringComparison.Ordinal ) )
 						{
-							// s[1] is the "k" suffix, so it is dropped.
-							tempstr += s[ 0 ];
+							// The "@k" suffix is dropped.
+							tempstr += str.Substring( 0, str.Length - 2 );
 							Data.Add( tempstr );
 							break;
 						}
@@ -443,8 +444,8 @@ namespace CEdit
 			switch( type )
 			{ 
 				//削除
-				case 0://リンクをすべて破壊
-					LinkDeleteMainData();
+				case 0://削除先へのリンクを破壊し、後ろを詰める
+					LinkDeleteMainData( main_num );
 					break;
 				case 1://上移動
 					// Swaps links to the two tables that changed places, for example moving 3 up
@@ -482,10 +483,8 @@ namespace CEdit
 		}
 
 		//データ削除
-		private void LinkDeleteMainData()
+		private void LinkDeleteMainData( int numdata )
 		{
-			//削除データの最大数を取得
-			int numdata = Main_Data.Count-1;
 			for( int i = 0; i < Main_Data.Count; i++ )
 			{
 				for( int j = 0; j < Main_Data[i].FormatDataSet.Count; j++ )
@@ -497,6 +496,9 @@ namespace CEdit
 							//リンクを破壊
 							Main_Data[i].FormatDataSet[j].LinkNum = -1;
 						}
+						// Links to the tables after it follow them down by one.
+						else if( Main_Data[i].FormatDataSet[j].LinkNum > numdata )
+							Main_Data[i].FormatDataSet[j].LinkNum--;
 					}
 				}
 			}
@@ -513,8 +515,8 @@ namespace CEdit
 			switch (type)
 			{
 				//削除
-				case 0://リンクをすべて破壊
-					LinkDelete_In(ref repairthrough2);
+				case 0://削除先へのリンクを破壊し、後ろを詰める
+					LinkDelete_In(ref repairthrough2, sub_data);
 					break;
 				case 1://上移動
 					LinkRepair_In( ref repairthrough2 , sub_data-1, sub_data);
@@ -538,8 +540,8 @@ namespace CEdit
 			switch (type)
 			{
 				//削除
-				case 0://リンクをすべて破壊
-					LinkDelete_Out( main_num );
+				case 0://削除先へのリンクを破壊し、後ろを詰める
+					LinkDelete_Out( main_num, sub_data );
 					break;
 				case 1://上移動
 					LinkRepair_Out( main_num , sub_data - 1, sub_data);
@@ -601,7 +603,7 @@ namespace CEdit
 		}
 
 		//データ削除
-		private void LinkDelete_In( ref MainData maindata )
+		private void LinkDelete_In( ref MainData maindata, int sub_data )
 		{
 			for (int i = 0; i < maindata.FormatDataSet.Count; i++)
 			{
@@ -611,19 +613,19 @@ namespace CEdit
 					{
 						int val = int.Parse( (string)maindata.MDataSet[ j ].Data[ i ] );
 
-						// Clears cells that point at the current last row index, since after a
-						// removal that index is past the end.
-						if( val == (maindata.MDataSet.Count-1 ) )
+						// Clears cells that point at the deleted row, and moves cells that point
+						// past it up by one, as those rows move up.
+						if( val == sub_data )
 							maindata.MDataSet[ j ].Data[ i ] = "-1";
+						else if( val > sub_data )
+							maindata.MDataSet[ j ].Data[ i ] = (val - 1).ToString();
 					}
 				}
 			}
 		}
 
-		private void LinkDelete_Out( int main_num )
+		private void LinkDelete_Out( int main_num, int numdata )
 		{
-			//全体リンクデータの最大-1を取得
-			int numdata = Main_Data[ main_num ].MDataSet.Count - 1;
 			for (int i = 0; i < Main_Data.Count; i++)
 			{
 				for (int j = 0; j < Main_Data[i].FormatDataSet.Count; j++)
@@ -635,6 +637,8 @@ namespace CEdit
 							int val = int.Parse((string)Main_Data[i].MDataSet[k].Data[j]);
 							if (val == numdata)
 								Main_Data[i].MDataSet[k].Data[j] = "-1";
+							else if (val > numdata)
+								Main_Data[i].MDataSet[k].Data[j] = (val - 1).ToString();
 						}
 					}
 				}
@@ -658,8 +662,7 @@ namespace CEdit
 		}
 
 		/// <summary>
-		/// Cells hold strings after a load or a link fix, so the value is parsed from text. An int
-		/// stored by AddData would make this cast throw.
+		/// Cells hold strings, so the value is parsed from text.
 		/// </summary>
 		public int GetIntData(int main_num, int sub_num, int content_num)
 		{
@@ -693,21 +696,27 @@ namespace CEdit
 		{
 			Clear();
 			CD3DataGlobal.SR = new System.IO.StreamReader( path, Encoding.GetEncoding( "shift_jis" ) );
-			int numcontrol = int.Parse(CD3DataGlobal.SR.ReadLine());
-			Main_Data = new List< MainData >();
-			for( int i = 0; i < numcontrol; i++ )
+			try
 			{
-				MainData temp = new MainData( CD3DataGlobal.SR.ReadLine() );
-				Main_Data.Add( temp );
+				int numcontrol = int.Parse(CD3DataGlobal.SR.ReadLine());
+				Main_Data = new List< MainData >();
+				for( int i = 0; i < numcontrol; i++ )
+				{
+					MainData temp = new MainData( CD3DataGlobal.SR.ReadLine() );
+					Main_Data.Add( temp );
+				}
+				// Skips the "--1" marker.
+				CD3DataGlobal.SR.ReadLine();
+				for( int i = 0; i < numcontrol; i++ )
+				{
+					Main_Data[i].Load();
+				}
 			}
-			// Skips the "--1" marker.
-			CD3DataGlobal.SR.ReadLine();
-			for( int i = 0; i < numcontrol; i++ )
+			finally
 			{
-				Main_Data[i].Load();
+				CD3DataGlobal.SR.Close();
+				CD3DataGlobal.SR.Dispose();
 			}
-			CD3DataGlobal.SR.Close();
-			CD3DataGlobal.SR.Dispose();
 		}
 
 		public void Save( string path )

@@ -173,15 +173,15 @@ namespace CEdit
 
 
                     // Rows 1 and 2 hold the link page number and the link column number. Any text
-                    // that does not parse as a number becomes "-1", which means no link.
+                    // that does not parse as a whole number becomes "-1", which means no link.
                     if ((y == 1) || (y == 2))
                     {
-                        /// 値をdoubleに変換できたら何もしない
+                        /// 値をintに変換できたら何もしない
                         /// できなかったら -1 代入する。
-                        double dTemp;
+                        int iTemp;
                         // A null cell value (a newly added cell) also fails the parse, so new link
                         // cells start at "-1".
-                        if (Double.TryParse((string)this.GridView[x, y].Value, out dTemp) == false)
+                        if (int.TryParse((string)this.GridView[x, y].Value, out iTemp) == false)
                         {
                             this.GridView[x, y].Value = "-1";
                         }
@@ -254,6 +254,10 @@ namespace CEdit
         /// </summary>
         public void InsertEmptyColumn()
         {
+            // Value view never reads the grid back, so the new record would be lost while the
+            // links below still moved down.
+            if (IsLinkMode == false) return;
+
             /// カーソル外のデータを挿入する場所にデータを移動する
             int insertpoint = GridView.CurrentCell.RowIndex;
 
@@ -333,8 +337,8 @@ namespace CEdit
                     // row references.
                     for (int yoko = 3; yoko < yokolen; yoko++)
                     {
-                        double dTemp;
-                        if (double.TryParse(Data[id].Data[gyo, yoko], out dTemp) == true)
+                        int iTemp;
+                        if (int.TryParse(Data[id].Data[gyo, yoko], out iTemp) == true)
                         {
                             /// リンクされている行番号が挿入行以上だったら入力する
                             int linkgyo = int.Parse(Data[id].Data[gyo, yoko]);
@@ -440,8 +444,8 @@ namespace CEdit
                     int yokolen = Data[id].Data.GetLength(1);
                     for (int yoko = 3; yoko < yokolen; yoko++)
                     {
-                        double dTemp;
-                        if (double.TryParse(Data[id].Data[gyo, yoko], out dTemp) == true)
+                        int iTemp;
+                        if (int.TryParse(Data[id].Data[gyo, yoko], out iTemp) == true)
                         {
                             int linkgyo = int.Parse(Data[id].Data[gyo, yoko]);
                             if (linkgyo == gyounum) Data[id].Data[gyo, yoko] = "-1";
@@ -588,8 +592,8 @@ namespace CEdit
                     // row references.
                     for (int yoko = 3; yoko < yokolen; yoko++) ///番号埋め込み列は無視する
                     {
-                        double dTemp;
-                        if (double.TryParse(Data[id].Data[gyo, yoko], out dTemp) == true)
+                        int iTemp;
+                        if (int.TryParse(Data[id].Data[gyo, yoko], out iTemp) == true)
                         {
                             /// リンクされている行番号を入れ替える
                             int temp = int.Parse(Data[id].Data[gyo, yoko]);
@@ -788,14 +792,27 @@ namespace CEdit
         /// </summary>
         public void Load(string filepath)
         {
-            // Existing pages are dropped before reading, so a failed parse leaves Data partly
-            // filled.
-            Data.Clear();
+            // Pages are read into a new list. If the file cannot be read, the old pages come
+            // back and are shown again before the error goes on to the caller.
+            List<GridDataList> olddata = Data;
+            Data = new List<GridDataList>();
             SR = new StreamReader(filepath, Encoding.GetEncoding("shift_jis"));
-            int maxpage = int.Parse( SR.ReadLine() );
-            for (int num = 0; num < maxpage; num++) LoadPage(num);
-            SR.Close();
-            SR.Dispose();
+            try
+            {
+                int maxpage = int.Parse( SR.ReadLine() );
+                for (int num = 0; num < maxpage; num++) LoadPage(num);
+            }
+            catch
+            {
+                Data = olddata;
+                UpdateData(false);
+                throw;
+            }
+            finally
+            {
+                SR.Close();
+                SR.Dispose();
+            }
             CurrentPageNum = 0;
             // After this redraw, UpdateData(true) reads the grid back, which is only lossless in
             // link mode.
@@ -926,10 +943,10 @@ namespace CEdit
                                 int pagenum = int.Parse(Data[x, 1]);
                                 /// 読み込むデータのグリッド
                                 int gridnum = int.Parse(Data[x, 2]);
-                                double dTemp;
+                                int iTemp;
 
                                 /// 無効値チェック
-                                if (pagenum == -1 || gridnum == -1 || double.TryParse(Data[x, y], out dTemp) == false)
+                                if (pagenum == -1 || gridnum == -1 || int.TryParse(Data[x, y], out iTemp) == false)
                                 {
                                     gridview.GridView[x, y].Value = (string)Data[x, y];
                                 }

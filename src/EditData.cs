@@ -72,21 +72,23 @@ namespace CEdit
             // per array slot, so edit.Length must not exceed the page count.
             SR = new StreamReader( path , Encoding.GetEncoding("shift_jis") );
 
-            /// 「CDD_DATA」と書かれた出だしの部分を飛ばす
-            SR.ReadLine();
-
-            /// 配列eから読み込んだデータを引き出して格納
-            for (int i = 0; i < edit.Length; i++)
+            try
             {
-                edit[i] = new EditData();
-                LoadEditData( ref edit[i] );
+                /// 「CDD_DATA」と書かれた出だしの部分を飛ばす
+                SR.ReadLine();
+
+                /// 配列eから読み込んだデータを引き出して格納
+                for (int i = 0; i < edit.Length; i++)
+                {
+                    edit[i] = new EditData();
+                    LoadEditData( ref edit[i] );
+                }
             }
-
-            
-
-
-            SR.Close();
-            SR.Dispose();
+            finally
+            {
+                SR.Close();
+                SR.Dispose();
+            }
         }
 
         /// <summary>
@@ -96,7 +98,7 @@ namespace CEdit
         {
             /// 名前を飛ばす
             SR.ReadLine();
-            double dTemp;
+            int iTemp;
 
             /// EditData 読み込んだデータを格納する配列を作る
             int tate = int.Parse(SR.ReadLine());
@@ -121,11 +123,10 @@ namespace CEdit
                     else
                     {
                         string temp = SR.ReadLine();
-                        if (double.TryParse(temp, out dTemp) == true)
+                        if (int.TryParse(temp, out iTemp) == true)
                         {
-                            // Any text that parses as double is stored with int.Parse, which
-                            // throws for non-integers such as "2.5".
-                            edit.Data[y, x] = int.Parse(temp);
+                            // Only whole numbers are Int; others such as "2.5" stay String.
+                            edit.Data[y, x] = iTemp;
                             edit.DataType[y,x] = (int)ESettingSqurType.Int;
                         }
                         else

@@ -14,21 +14,24 @@ namespace CEdit.Tests
 			Program.CreateWindow( out grid );
 			grid.AddRow();
 			grid.AddRow();
+			grid.AddColumn();
 			grid.GridView[1, 3].Value = "アルファ";
 			grid.GridView[1, 4].Value = "7";
+			grid.GridView[2, 4].Value = "2.5";
 			string path = Path.GetTempFileName();
 			grid.Save( path );
 
 			EditData[] edit = new EditData[1];
 			LoadSaveFunc.Load( path, edit );
 			File.Delete( path );
-			Assert.Equal( new[] { 6, 2 }, new[] { edit[0].Data.GetLength( 0 ), edit[0].Data.GetLength( 1 ) } );
+			Assert.Equal( new[] { 6, 3 }, new[] { edit[0].Data.GetLength( 0 ), edit[0].Data.GetLength( 1 ) } );
 			Assert.Equal( (int)ESettingSqurType.Boot, edit[0].DataType[0, 1] );
 			Assert.Equal( -1, edit[0].Data[2, 1] );
 			Assert.Equal( (int)ESettingSqurType.Boot, edit[0].DataType[5, 1] );
 			Assert.Equal( "アルファ", edit[0].GetStringData( 3, 1 ) );
 			Assert.Equal( 7, edit[0].GetIntData( 4, 1 ) );
 			Assert.Equal( 4, edit[0].GetIntData( 4, 0 ) );
+			Assert.Equal( "2.5", edit[0].GetStringData( 4, 2 ) );
 		}
 
 		/// <summary>
@@ -40,11 +43,11 @@ namespace CEdit.Tests
 			CD3Data data = new CD3Data();
 			data.AddMainData( "商品" );
 			data.AddMainData( "分類" );
-			AddColumn( data, 0, DATAFORMAT.MAINTEXTBOX, "名前", -1, "" );
-			AddColumn( data, 0, DATAFORMAT.DATALINKTEXTBOX_OUT, "分類", 1, "-1" );
+			AddColumn( data, 0, DATAFORMAT.MAINTEXTBOX, "名前", -1, "$未定$" );
+			AddColumn( data, 0, DATAFORMAT.DATALINKTEXTBOX_OUT, "分類$1", 1, "-1" );
 			AddColumn( data, 1, DATAFORMAT.MAINTEXTBOX, "名前", -1, "" );
 			AddColumn( data, 1, DATAFORMAT.DATALINKTEXTBOX_IN, "親", -1, "-1" );
-			AddRow( data, 0, "a", "りんご", "0" );
+			AddRow( data, 0, "a", "りんご@青森", "0" );
 			AddRow( data, 0, "b", "一行目\r\n二行目", "2" );
 			AddRow( data, 1, "x", "果物", "1" );
 			AddRow( data, 1, "y", "野菜", "2" );
@@ -87,9 +90,10 @@ namespace CEdit.Tests
 
 			Assert.Equal( new[] { "商品", "分類" }, loaded.Main_Data.Select( m => m.Name ) );
 			SubData link = loaded.Main_Data[0].FormatDataSet[1];
-			Assert.Equal( new object[] { DATAFORMAT.DATALINKTEXTBOX_OUT, "分類", 1, "-1" }, new object[] { link.Format, link.Name, link.LinkNum, link.InitParam } );
+			Assert.Equal( new object[] { DATAFORMAT.DATALINKTEXTBOX_OUT, "分類$1", 1, "-1" }, new object[] { link.Format, link.Name, link.LinkNum, link.InitParam } );
+			Assert.Equal( "$未定$", loaded.Main_Data[0].FormatDataSet[0].InitParam );
 			Assert.Equal( DATAFORMAT.DATALINKTEXTBOX_IN, loaded.Main_Data[1].FormatDataSet[1].Format );
-			Assert.Equal( new[] { "りんご", "一行目\r\n二行目" }, Cells( loaded, 0, 0 ) );
+			Assert.Equal( new[] { "りんご@青森", "一行目\r\n二行目" }, Cells( loaded, 0, 0 ) );
 			Assert.Equal( 2, loaded.GetIntData( 0, 1, 1 ) );
 			Assert.Equal( "y", loaded.GetSubDataName( 1, 1 ) );
 			Assert.Equal( new[] { "1", "2", "0" }, Cells( loaded, 1, 1 ) );
@@ -127,15 +131,26 @@ namespace CEdit.Tests
 		}
 
 		[Fact]
-		public void EraseClearsLinksToLastRowAndTable()
+		public void EraseClearsLinksToErasedRowAndTableAndMovesLaterOnes()
 		{
 			CD3Data data = TwoTables();
-			data.LinkRepair_SubDataMoveOrErase_Out( 1, 2, 0 );
-			data.LinkRepair_SubDataMoveOrErase_In( 1, 2, 0 );
-			data.RemoveSubData( 1, 2 );
-			Assert.Equal( new[] { "0", "-1" }, Cells( data, 0, 1 ) );
-			Assert.Equal( new[] { "1", "-1" }, Cells( data, 1, 1 ) );
+			MainDataSet added = new MainDataSet( "w" );
+			added.AddData( false );
+			added.AddData( true );
+			data.Main_Data[1].MDataSet.Add( added );
+			Assert.Equal( -1, data.GetIntData( 1, 3, 1 ) );
+			data.LinkRepair_SubDataMoveOrErase_Out( 1, 1, 0 );
+			data.LinkRepair_SubDataMoveOrErase_In( 1, 1, 0 );
+			data.RemoveSubData( 1, 1 );
+			Assert.Equal( new[] { "0", "1" }, Cells( data, 0, 1 ) );
+			Assert.Equal( new[] { "-1", "0", "-1" }, Cells( data, 1, 1 ) );
 
+			data.AddMainData( "空" );
+			data.MoveUpMainData( 2 );
+			data.LinkRepair_MainDataMoveOrErase( 2, 1 );
+			data.LinkRepair_MainDataMoveOrErase( 1, 0 );
+			data.RemoveMainData( 1 );
+			Assert.Equal( 1, data.Main_Data[0].FormatDataSet[1].LinkNum );
 			data.LinkRepair_MainDataMoveOrErase( 1, 0 );
 			data.RemoveMainData( 1 );
 			Assert.Equal( -1, data.Main_Data[0].FormatDataSet[1].LinkNum );

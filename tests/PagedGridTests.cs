@@ -59,15 +59,15 @@ namespace CEdit.Tests
 			DataGridView_Original grid;
 			Program.CreateWindow( out grid ).Show();
 			grid.GridView[1, 0].Value = "title";
-			string[] typed = { "x", "abc" };
-			for( int y = 0; y < 2; y++ )
+			string[] typed = { "x", "abc", "2.5" };
+			for( int y = 0; y < 3; y++ )
 			{
-				grid.GridView.CurrentCell = grid.GridView[y, y];
+				grid.GridView.CurrentCell = grid.GridView[y == 0 ? 0 : 1, y];
 				grid.GridView.BeginEdit( false );
 				grid.GridView.EditingControl.Text = typed[y];
 				grid.GridView.EndEdit();
 			}
-			Assert.Equal( new object[] { "タイトル", "-1" }, new[] { grid.GridView[0, 0].Value, grid.GridView[1, 1].Value } );
+			Assert.Equal( new object[] { "タイトル", "-1", "-1" }, new[] { grid.GridView[0, 0].Value, grid.GridView[1, 1].Value, grid.GridView[1, 2].Value } );
 
 			grid.AddRow();
 			Assert.Equal( new[] { "タイトル", "リンクページ", "リンク列", "3" }, Field( grid, 0, 0 ) );
@@ -191,15 +191,19 @@ namespace CEdit.Tests
 		[Fact]
 		public void ValueViewShowsTargetsAndStoresNothing()
 		{
-			DataGridView_Original grid = TwoPages( new[] { "t", "0", "1", "3", "9", "-2" }, new[] { "u", "0", "2", "x", "4", "5" } );
+			DataGridView_Original grid = TwoPages( new[] { "t", "0", "1", "3", "9", "-2" }, new[] { "u", "0", "2", "2.5", "4", "5" } );
 			grid.GridView[2, 4].Value = "";
 			grid.ChangePage( 1 );
 			grid.GridView[1, 3].Value = "4";
 
 			Assert.False( grid.ChangeDisplayMode() );
 			Assert.Equal( new object[] { "t", "0", "1", "beta", "Error!", "無効値" }, Column( grid, 1 ) );
-			Assert.Equal( new object[] { "u", "0", "2", "x", "数値なし", "3" }, Column( grid, 2 ) );
+			Assert.Equal( new object[] { "u", "0", "2", "2.5", "数値なし", "3" }, Column( grid, 2 ) );
 
+			grid.ChangePage( 0 );
+			grid.GridView.CurrentCell = grid.GridView[1, 4];
+			grid.InsertEmptyColumn();
+			grid.ChangePage( 1 );
 			Assert.True( grid.ChangeDisplayMode() );
 			Assert.Equal( new object[] { "t", "0", "1", "4", "9", "-2" }, Column( grid, 1 ) );
 			string path = Path.GetTempFileName();
@@ -208,7 +212,7 @@ namespace CEdit.Tests
 			Program.CreateWindow( out loaded );
 			loaded.Load( path );
 			Assert.Equal( new[] { "t", "0", "1", "4", "9", "-2" }, Field( loaded, 1, 1 ) );
-			Assert.Equal( new[] { "u", "0", "2", "x", "4", "5" }, Field( loaded, 1, 2 ) );
+			Assert.Equal( new[] { "u", "0", "2", "2.5", "4", "5" }, Field( loaded, 1, 2 ) );
 			File.Delete( path );
 		}
 
@@ -228,6 +232,12 @@ namespace CEdit.Tests
 				for( int x = 0; x < 3; x++ )
 					Assert.Equal( Field( grid, page, x ), Field( loaded, page, x ) );
 			Assert.Equal( "一行目\r\n二行目", loaded.Data[0].Data[1, 4] );
+
+			File.WriteAllBytes( path, File.ReadAllBytes( path ).Take( 40 ).ToArray() );
+			Assert.ThrowsAny<System.Exception>( () => loaded.Load( path ) );
+			Assert.Equal( "一行目\r\n二行目", loaded.Data[0].Data[1, 4] );
+			Assert.Equal( "link", loaded.Data[1].DataListName );
+			using( File.Open( path, FileMode.Open, FileAccess.ReadWrite, FileShare.None ) ) { }
 			File.Delete( path );
 		}
 
