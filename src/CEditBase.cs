@@ -511,18 +511,18 @@ namespace CEdit
 				MessageBox.Show("main_num値が異常です：LinkRepair_SubDataMoveOrErase() main_num = " + main_num.ToString());
 				return;
 			}
-			MainData repairthrough2 = Main_Data[main_num];
+			MainData maindata = Main_Data[main_num];
 			switch (type)
 			{
 				//削除
 				case 0://削除先へのリンクを破壊し、後ろを詰める
-					LinkDelete_In(ref repairthrough2, sub_data);
+					LinkDelete_In(ref maindata, sub_data);
 					break;
 				case 1://上移動
-					LinkRepair_In( ref repairthrough2 , sub_data-1, sub_data);
+					LinkRepair_In( ref maindata , sub_data-1, sub_data);
 					break;
 				case 2://下移動
-					LinkRepair_In( ref repairthrough2 , sub_data, sub_data+1);
+					LinkRepair_In( ref maindata , sub_data, sub_data+1);
 					break;
 				default:
 					MessageBox.Show("登録されていない処理です：LinkRepair_SubDataMoveOrErase()");
@@ -624,7 +624,7 @@ namespace CEdit
 			}
 		}
 
-		private void LinkDelete_Out( int main_num, int numdata )
+		private void LinkDelete_Out( int main_num, int sub_data )
 		{
 			for (int i = 0; i < Main_Data.Count; i++)
 			{
@@ -635,9 +635,9 @@ namespace CEdit
 						for (int k = 0; k < Main_Data[i].MDataSet.Count; k++)
 						{
 							int val = int.Parse((string)Main_Data[i].MDataSet[k].Data[j]);
-							if (val == numdata)
+							if (val == sub_data)
 								Main_Data[i].MDataSet[k].Data[j] = "-1";
-							else if (val > numdata)
+							else if (val > sub_data)
 								Main_Data[i].MDataSet[k].Data[j] = (val - 1).ToString();
 						}
 					}

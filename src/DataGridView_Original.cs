@@ -68,13 +68,13 @@ namespace CEdit
         /// <summary>
         /// 初期化するぜ！！
         /// </summary>
-        public DataGridView_Original(ListBox pagelistbox , TextBox pagenemetextbox)
+        public DataGridView_Original(ListBox pagelistbox , TextBox pagenametextbox)
         {
             /// リストボックスを決定するっよ！！
             PageListBox = pagelistbox;
             // Both controls must be set before the page is shown, because UpdateData fills the
             // list box and the name text box.
-            PageNameTextBox = pagenemetextbox;
+            PageNameTextBox = pagenametextbox;
 
             /// データへ追加するよ！
             Data = new List<GridDataList>();
@@ -670,8 +670,8 @@ namespace CEdit
         public void AddColumn()
         {
             ChangeColumns(this.GridView, g => g.ColumnCount += 1);
-            // Adds a grid row and then validates, so the new row gets its row-number label before
-            // it is read back.
+            // Adds a grid column and then validates, so its link cells get "-1" before it is read
+            // back.
             this.F_GridView_CellValidated(null, null);
             UpdateData(true);
         }
@@ -767,19 +767,19 @@ namespace CEdit
                 /// 行切り替わり
                 for (int tate = 0; tate < this.Data[pagenum].Data.GetLength(0); tate++)
                 {
-                    string chung =  Data[pagenum].Data[tate, yoko];
-                    if ( chung != null)
+                    string cell =  Data[pagenum].Data[tate, yoko];
+                    if ( cell != null)
                     {
-                    char[] tnenta = chung.ToCharArray();
-                    for (int num = 0; num < tnenta.Length; num++)
+                    char[] chars = cell.ToCharArray();
+                    for (int num = 0; num < chars.Length; num++)
                     {
                         // Line breaks become '^' and '@' so each cell takes exactly one line.
                         // Cells that already contain these characters come back as line breaks on
                         // load.
-                        if (tnenta[num] == '\r') tnenta[num] = '^';
-                        if (tnenta[num] == '\n') tnenta[num] = '@';
+                        if (chars[num] == '\r') chars[num] = '^';
+                        if (chars[num] == '\n') chars[num] = '@';
                     }
-                    string test = new string(tnenta);
+                    string test = new string(chars);
                     SW.WriteLine(test);
                     }
                     else SW.WriteLine(Data[pagenum].Data[tate, yoko]);
@@ -843,13 +843,13 @@ namespace CEdit
                     string str = SR.ReadLine();
                     if (str != "")
                     {
-                        char[] tnenta = str.ToCharArray();
-                        for (int num = 0; num < tnenta.Length; num++)
+                        char[] chars = str.ToCharArray();
+                        for (int num = 0; num < chars.Length; num++)
                         {
-                            if (tnenta[num] == '^') tnenta[num] = '\r';
-                            if (tnenta[num] == '@') tnenta[num] = '\n';
+                            if (chars[num] == '^') chars[num] = '\r';
+                            if (chars[num] == '@') chars[num] = '\n';
                         }
-                        str = new string(tnenta);
+                        str = new string(chars);
                         Data[pagenum].Data[tate, yoko] = str;
                     }
                     else Data[pagenum].Data[tate, yoko] = "";
