@@ -150,9 +150,7 @@ namespace CEdit
 			}
 			public void Load()
 			{
-				string loadstr = CD3DataGlobal.SR.ReadLine();
-				string str = loadstr;
-				string[] s = str.Split('$');
+				string[] s = CD3DataGlobal.SR.ReadLine().Split('$');
 
 				// Expects at least four '$' fields, and int.Parse throws on a line that does not
 				// match. An empty part inside the name is a doubled '$', since LinkNum is never
@@ -191,13 +189,11 @@ namespace CEdit
 			{
 				if( isnumber )
 				{
-					int numdata = -1;
-					Data.Add(numdata.ToString());
+					Data.Add("-1");
 				}
 				else
 				{
-					string emptystr = "";
-					Data.Add(emptystr);
+					Data.Add("");
 				}
 			}
 
@@ -235,11 +231,10 @@ namespace CEdit
 					while( true )
 					{
 						loadstr = CD3DataGlobal.SR.ReadLine();
-						string str = loadstr;
-						if( str.EndsWith( "@k", StringComparison.Ordinal ) )
+						if( loadstr.EndsWith( "@k", StringComparison.Ordinal ) )
 						{
 							// The "@k" suffix is dropped.
-							tempstr += str.Substring( 0, str.Length - 2 );
+							tempstr += loadstr.Substring( 0, loadstr.Length - 2 );
 							Data.Add( tempstr );
 							break;
 						}
@@ -358,7 +353,7 @@ namespace CEdit
 			
 			for( int i = 0; i< Main_Data[main_num].MDataSet.Count; i++ )
 			{
-				System.Object temp = Main_Data[main_num].MDataSet[i].Data[form_num];
+				object temp = Main_Data[main_num].MDataSet[i].Data[form_num];
 				Main_Data[main_num].MDataSet[i].Data.RemoveAt(form_num);
 				Main_Data[main_num].MDataSet[i].Data.Insert(form_num - 1, temp);
 			}
@@ -388,7 +383,7 @@ namespace CEdit
 
 			for( int i = 0; i< Main_Data[main_num].MDataSet.Count; i++ )
 			{
-				System.Object temp = Main_Data[main_num].MDataSet[i].Data[form_num];
+				object temp = Main_Data[main_num].MDataSet[i].Data[form_num];
 				Main_Data[main_num].MDataSet[i].Data.RemoveAt(form_num);
 				Main_Data[main_num].MDataSet[i].Data.Insert(form_num + 1, temp);
 			}

@@ -657,7 +657,7 @@ namespace CEdit
             {
                 // Sets every column's cell in the cursor row to "-1" in Data, column 0's row label
                 // included. The next validation pass rewrites that label.
-                this.Data[this.CurrentPageNum].Data[yoko, mainrow] = (-1).ToString();
+                this.Data[this.CurrentPageNum].Data[yoko, mainrow] = "-1";
             }
 
             /// データビューに反映させる
@@ -742,8 +742,7 @@ namespace CEdit
             SW.WriteLine(this.Data.Count.ToString());
 
             /// データを保存してく！
-            int num = 0;
-            for (num = 0; num < this.Data.Count; num++) SavePage(num);
+            for (int num = 0; num < this.Data.Count; num++) SavePage(num);
             SW.Close();
             SW.Dispose();
 
@@ -779,8 +778,7 @@ namespace CEdit
                         if (chars[num] == '\r') chars[num] = '^';
                         if (chars[num] == '\n') chars[num] = '@';
                     }
-                    string test = new string(chars);
-                    SW.WriteLine(test);
+                    SW.WriteLine(new string(chars));
                     }
                     else SW.WriteLine(Data[pagenum].Data[tate, yoko]);
                 }
@@ -948,7 +946,7 @@ namespace CEdit
                                 /// 無効値チェック
                                 if (pagenum == -1 || gridnum == -1 || int.TryParse(Data[x, y], out iTemp) == false)
                                 {
-                                    gridview.GridView[x, y].Value = (string)Data[x, y];
+                                    gridview.GridView[x, y].Value = Data[x, y];
                                 }
                                 else
                                 {
@@ -983,12 +981,12 @@ namespace CEdit
                             }
                             else
                             {
-                                gridview.GridView[x, y].Value = (string)Data[x, y];
+                                gridview.GridView[x, y].Value = Data[x, y];
                             }
                         }
                         else
                         { 
-                            gridview.GridView[x, y].Value = (string)Data[x, y];
+                            gridview.GridView[x, y].Value = Data[x, y];
                         }
                     }
                 }
